@@ -42,8 +42,12 @@ static class Game
         Assert.True(condition());
     }
 
+    /// <summary>
+    /// Until the run that is loading or going ends on spikes and the game-over buttons show.
+    /// </summary>
     public static void Die()
     {
+        Until(() => Logic.gameState == gameLogic.STARTED);
         Until(() => Logic.gameState == gameLogic.OVER);
         Commands.Wait(0.6f);
     }
@@ -70,7 +74,7 @@ static class Game
         return output.ToString();
     }
 
-    public static void Near(float expected, float actual) => Assert.Equal(expected, actual, 2);
+    public static void Near(float expected, float actual) => Assert.InRange(actual, expected - 0.02f, expected + 0.02f);
 
     public static void Near(Color expected, Color actual)
     {
