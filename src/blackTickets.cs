@@ -9,11 +9,12 @@ public class blackTickets : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 		
-		// Stays null if this object has no TextMesh; nothing reads it yet.
+		// Stays null if this object has no TextMesh.
 		textMesh = GetComponent<TextMesh>();
 	}
 	// Update is called once per frame
 	void Update () {
-		
+		// Like the white ticket text, it shows "infinit" once the lowest level is 0.
+		if(gameLogic.getLogic().minLevel == 0) textMesh.text = "infinit";
 	}
 }
