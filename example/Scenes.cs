@@ -74,6 +74,7 @@ public static class Scenes
         graphics.AddComponent<SpriteRenderer>().color = gameLogic.playerColor;
         graphics.AddComponent<Effects>();
 
+        // The bobble's goinstance: a template out of sight, as a prefab would be.
         GameObject spark = Make("spark", 0, 100);
         spark.AddComponent<SpriteRenderer>();
         spark.AddComponent<Effects>();

@@ -189,8 +189,13 @@ public class RunTests
         Logic.triggerNextLevel(0);
         Host.Frame();
         Assert.Equal(("infinit", "infinit"), (Text("white"), Text("black")));
-        Logic.settingPreset = gameLogic.GAME;
-        Application.LoadLevel(1);
+        Commands.Click("play_normal_button");
+        Until(() => Application.loadedLevel == 1);
+        Commands.Wait(0.6f);
+        Assert.Equal("x1", Text("combo"));
+        Near(4, Position("combo").x);
+        // No ticket run can be had (the code holds the tickets at 0): the test sets the points.
+        Logic.multiplier = 2;
         Commands.Wait(0.6f);
         Assert.Equal("x2", Text("combo"));
         Near(1.8f, Position("combo").x);
