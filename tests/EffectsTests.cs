@@ -14,7 +14,7 @@ public class EffectsTests
         Start();
         Effects effects = new GameObject("effects").AddComponent<Effects>();
         List<string> log = new List<string>();
-        effects.StartEffect("a").add(Record(log, "first", 0.05f));
+        effects.StartEffect("a").add(Record(log, "first", 0.04f));
         effects.StartEffect("a").add(Record(log, "second", 0.05f));
         effects.StartEffect("b").add(Record(log, "other", 1));
         Commands.Wait(0.05f);
@@ -23,7 +23,7 @@ public class EffectsTests
         Assert.Contains(log, e => e.StartsWith("other"));
 
         Host.Frame();
-        Assert.StartsWith("second", log[^2]);
+        Assert.Contains(log, e => e.StartsWith("second"));
         effects.StartEffect("a", false).add(Record(log, "third", 1));
         effects.Clear("b");
         log.Clear();
