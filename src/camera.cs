@@ -73,8 +73,8 @@ public class camera : MonoBehaviour {
 	public void shake() {
 		explode ();
 		Vector3 start = transform.position;
-		// Offsets are taken from the current position; the halved and quartered steps divide the
-		// whole vector, so they converge toward the origin, not start, until the final move.
+		// Offsets are taken from the current position; the halved and quartered steps halve and
+		// quarter the offset, so the shake settles back on start.
 		Vector3 delta = transform.position + new Vector3(0.2f, 0.075f, 0);
 		Vector3 delta1 = transform.position + new Vector3(-0.2f, -0.1f, 0);
 		effects.StartEffect ("shake")
@@ -83,11 +83,11 @@ public class camera : MonoBehaviour {
 				.add (new MoveEffect (gameObject, delta, delta1, 0.055f))
 				.add (new MoveEffect (gameObject, delta1, delta, 0.06f))
 				.add (new MoveEffect (gameObject, delta, delta1, 0.065f))
-				.add (new MoveEffect (gameObject, delta1, delta / 2, 0.07f))
-				.add (new MoveEffect (gameObject, delta / 2, delta1 / 2, 0.07f))
-				.add (new MoveEffect (gameObject, delta1 / 2, delta / 2, 0.08f))
-				.add (new MoveEffect (gameObject, delta / 2, delta1 / 4, 0.185f), 3)
-				.add (new MoveEffect (gameObject, delta1 / 4, start, 0.185f), 3);
+				.add (new MoveEffect (gameObject, delta1, (start + delta) / 2, 0.07f))
+				.add (new MoveEffect (gameObject, (start + delta) / 2, (start + delta1) / 2, 0.07f))
+				.add (new MoveEffect (gameObject, (start + delta1) / 2, (start + delta) / 2, 0.08f))
+				.add (new MoveEffect (gameObject, (start + delta) / 2, (start * 3 + delta1) / 4, 0.185f), 3)
+				.add (new MoveEffect (gameObject, (start * 3 + delta1) / 4, start, 0.185f), 3);
 	}
 
 	

@@ -157,11 +157,11 @@ public class gameLogic {
 	
     public static void TwitShare()
     {
-    		Application.OpenURL("http://twitter.com/intent/tweet?text="+WWW.EscapeURL(smessage)+"&amp;url="+WWW.EscapeURL(slink)+"&amp;lang="+WWW.EscapeURL("en"));
+    		Application.OpenURL("http://twitter.com/intent/tweet?text="+WWW.EscapeURL(smessage)+"&url="+WWW.EscapeURL(slink)+"&lang="+WWW.EscapeURL("en"));
     }
     public static void FbShare()
     {
-    		Application.OpenURL(FbShareUrl + "?app_id=" + FbAppId + "&amp;link=" + WWW.EscapeURL(slink) + "&amp;picture=" + WWW.EscapeURL(simageLink) + "&amp;caption=" + WWW.EscapeURL("Light Up") + "&amp;description=" + WWW.EscapeURL(smessage));
+    		Application.OpenURL(FbShareUrl + "?app_id=" + FbAppId + "&link=" + WWW.EscapeURL(slink) + "&picture=" + WWW.EscapeURL(simageLink) + "&caption=" + WWW.EscapeURL("Light Up") + "&description=" + WWW.EscapeURL(smessage));
     }
     private const string TwAddress = "http://twitter.com/intent/tweet";
     

@@ -176,6 +176,7 @@ public class MenuTests
         {
             Commands.Click(tags[i]);
             Assert.StartsWith(starts[i], Application.openedURL);
+            Assert.DoesNotContain("&amp;", Application.openedURL);
         }
     }
 
