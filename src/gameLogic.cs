@@ -8,7 +8,7 @@ using System;
 public class gameLogic {
 
 	//save constants
-    private const string FbAppId = "YOUR_FB_APP_ID"; //id
+    private const string FbAppId = "YOUR_FB_APP_ID";
     private const string FbShareUrl = "http://www.facebook.com/dialog/feed";
 
 	//activity constants
@@ -157,7 +157,7 @@ public class gameLogic {
 	
     public static void TwitShare()
     {
-    		Application.OpenURL("http://twitter.com/intent/tweet?text="+WWW.EscapeURL(smessage)+"&url="+WWW.EscapeURL(slink)+"&lang="+WWW.EscapeURL("en"));
+    		Application.OpenURL(TwAddress + "?text="+WWW.EscapeURL(smessage)+"&url="+WWW.EscapeURL(slink)+"&lang="+WWW.EscapeURL("en"));
     }
     public static void FbShare()
     {
@@ -517,7 +517,7 @@ public class gameLogic {
         }
         else
         {
-            return (Vector3)Input.GetTouch(i).position;
+            return Input.GetTouch(i).position;
         }
     }
 
@@ -751,10 +751,9 @@ public class gameLogic {
 	int showAdRepeateCounter = 5;
     public void Update()
     {
-		int destroyedLevel = 0;
         if (isOnMobile())
         {
-            if (gameState != STARTED && destroyedLevel == 0)
+            if (gameState != STARTED)
             {
                 _showIAd();
             }
@@ -796,10 +795,6 @@ public class gameLogic {
 
     void checkAd()
     {
-		int destroyedLevel = 0;
-		if (destroyedLevel == 0)
-        {
-        }
     }
     
     int gamePlayedCounter = 0;
