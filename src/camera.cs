@@ -95,8 +95,8 @@ public class camera : MonoBehaviour {
 		hide ();
 	}
 	
-	void onLoading(int var) {
-		show (var);
+	void onLoading(int level) {
+		show (level);
 	}
 	
 	void OnEnable() {

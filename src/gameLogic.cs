@@ -99,7 +99,7 @@ public class gameLogic {
     
     public delegate void Action();
     public event Action onPresentEvent;
-    public delegate void Function(int var);
+    public delegate void Function(int level);
     public event Function onLoadingEvent;
     public delegate void Message(string text, float pause);
     public event Message onMessageEvent;

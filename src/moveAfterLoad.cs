@@ -16,7 +16,7 @@ public class moveAfterLoad : MonoBehaviour {
 	
 	}
 
-	void onLoading(int var)
+	void onLoading(int level)
 	{
         // Any load, to menu or game, moves the object from where it stands to endPos.
         effects.StartEffect("move").add(new MoveEffect(gameObject, transform.position, endPos, duration), 3);
