@@ -114,14 +114,14 @@ public class m_Player : MonoBehaviour {
 	{
         // Probes the wall line half a player width below and above the centre; a hit at either
         // point counts as a wall.
-        float top = transform.position.y - playerWidth / 2;
-        float bot = transform.position.y + playerWidth / 2;
+        float bot = transform.position.y - playerWidth / 2;
+        float top = transform.position.y + playerWidth / 2;
         
-        if (gameLogic.getLogic().checkCollider(-wallDistance,top,"wall"))
+        if (gameLogic.getLogic().checkCollider(-wallDistance,bot,"wall"))
         {
             return true;
         }
-        if (gameLogic.getLogic().checkCollider(-wallDistance,bot,"wall"))
+        if (gameLogic.getLogic().checkCollider(-wallDistance,top,"wall"))
         {
             return true;
         }
@@ -130,14 +130,14 @@ public class m_Player : MonoBehaviour {
 	
 	private bool rightWall()
 	{
-        float top = transform.position.y - playerWidth / 2;
-        float bot = transform.position.y + playerWidth / 2;
+        float bot = transform.position.y - playerWidth / 2;
+        float top = transform.position.y + playerWidth / 2;
         
-        if (gameLogic.getLogic().checkCollider(wallDistance,top,"wall"))
+        if (gameLogic.getLogic().checkCollider(wallDistance,bot,"wall"))
         {
             return true;
         }
-        if (gameLogic.getLogic().checkCollider(wallDistance,bot,"wall"))
+        if (gameLogic.getLogic().checkCollider(wallDistance,top,"wall"))
         {
             return true;
         }
@@ -231,11 +231,10 @@ public class m_Player : MonoBehaviour {
 
         // Rotation follows sideways speed as a share of maxVel, clamped at 1 only from above.
         // Moving left at half maxVel gives −90°.
-        float xs = xspeed;
         if (goingLeft)
         {
-            float coor = -xs / maxVel;
-            if (-xs > maxVel)
+            float coor = -xspeed / maxVel;
+            if (-xspeed > maxVel)
             {
                 coor = 1.0f;
             }
@@ -243,8 +242,8 @@ public class m_Player : MonoBehaviour {
         }
         else
         {
-            float coor = xs / maxVel;
-            if (xs > maxVel)
+            float coor = xspeed / maxVel;
+            if (xspeed > maxVel)
             {
                 coor = 1.0f;
             }
